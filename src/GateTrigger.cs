@@ -65,11 +65,12 @@ public class GateTrigger : MonoBehaviour
     void KeyMoveAnimation()
     {
         spawnedKey.transform.position = Vector3.SmoothDamp(spawnedKey.transform.position, gate.transform.position, ref velocity, 0.4f);
-        // Arrival is a 0.005 unit window on x only; every frame inside it starts another fade
-        // coroutine.
+        // Arrival is a 0.005 unit window on x only; the first frame inside it ends the travel and
+        // starts the fade once.
         if(spawnedKey.transform.position.x >= gate.transform.position.x - .005f && 
             spawnedKey.transform.position.x <= gate.transform.position.x + 0.005f)
         {
+            triggerGateOpening = false;
             StartCoroutine(StoneFade());
         }       
     }
