@@ -1,4 +1,4 @@
-// A stand-in for the Unity engine, not Unity: the frame loop, time, input and scene loading, driven by the host.
+// A stand-in for the Unity engine: the frame loop, time and input, driven by the host.
 using System.Collections;
 using System.Collections.Generic;
 using System.Linq;

@@ -1,4 +1,4 @@
-// A stand-in for the Unity engine, not Unity: the selected UI object.
+// A stand-in for the Unity engine: the selected UI object.
 namespace UnityEngine.EventSystems;
 
 public class EventSystem : Behaviour

@@ -1,4 +1,4 @@
-// A stand-in for the Unity engine, not Unity: the vector and colour values the scripts use.
+// A stand-in for the Unity engine: vectors, colours and maths.
 using System;
 
 namespace UnityEngine;

@@ -1,4 +1,4 @@
-// A stand-in for the Unity engine, not Unity: objects, components and the values set on them.
+// A stand-in for the Unity engine: objects and components.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -31,9 +31,9 @@ public class Object
         return copy;
     }
 
-    public static T[] FindObjectsOfType<T>() where T : Object => Engine.Live<T>().ToArray();
+    public static T[] FindObjectsOfType<T>() => Engine.Live<T>().ToArray();
 
-    public static T FindObjectOfType<T>() where T : Object => Engine.Live<T>().FirstOrDefault();
+    public static T FindObjectOfType<T>() => Engine.Live<T>().FirstOrDefault();
 }
 
 public class GameObject : Object

@@ -1,4 +1,4 @@
-// A stand-in for the Unity engine, not Unity: 2D bodies and colliders, every collider a circle around its object.
+// A stand-in for the Unity engine: 2D physics, every collider a circle around its object.
 using System.Collections.Generic;
 using System.Linq;
 
@@ -22,8 +22,7 @@ public class Rigidbody2D : Component
 {
     public float gravityScale = 1f;
     public float drag;
-    public Vector3 velocity;
-    Vector3 force;
+    Vector3 velocity, force;
 
     public void AddForce(Vector2 push) => force = force + push;
 

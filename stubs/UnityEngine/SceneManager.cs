@@ -1,4 +1,4 @@
-// A stand-in for the Unity engine, not Unity: scene loading, carried out by the engine at the end of the frame.
+// A stand-in for the Unity engine: scene loading, done at the end of the frame.
 namespace UnityEngine.SceneManagement;
 
 public static class SceneManager

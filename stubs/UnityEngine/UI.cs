@@ -1,4 +1,4 @@
-// A stand-in for the Unity engine, not Unity: the UI parts the scripts use, which keep what is set on them.
+// A stand-in for the Unity engine: UI parts that keep what is set on them.
 using UnityEngine.EventSystems;
 
 namespace UnityEngine.UI;
