@@ -36,11 +36,11 @@ public class GateTrigger : MonoBehaviour
         {
             // The keys array on Submarine is indexed by the position of each slot in this lookup,
             // so both scripts must see the slots in the same order.
-            KeySlots[] slotIndex = FindObjectsOfType<KeySlots>();
+            KeySlots[] slots = FindObjectsOfType<KeySlots>();
 
-            for (int i = 0; i < slotIndex.Length; i++)
+            for (int i = 0; i < slots.Length; i++)
             {
-                if (slotIndex[i].slotType == gate.keyStone)
+                if (slots[i].slotType == gate.keyStone)
                 {
                     // Only a held key of the gate's stone type opens it; the key is spent and its
                     // slot emptied.
@@ -48,7 +48,7 @@ public class GateTrigger : MonoBehaviour
                     {
                         aSource.Play();
                         col.GetComponent<Submarine>().keys[i] = false;
-                        slotIndex[i].EmptyKeySlot();
+                        slots[i].EmptyKeySlot();
                         // A copy of the stone flies to the gate; removing its collider and Key
                         // stops it from being picked up again.
                         spawnedKey = Instantiate(stonePrefab, col.transform.position, Quaternion.identity);

@@ -25,18 +25,18 @@ public class StoneKeys : MonoBehaviour
         {
             // Slot i in this lookup maps to Submarine.keys[i], so keys must hold at least as many
             // entries as there are slots.
-            KeySlots[] slotIndex = FindObjectsOfType<KeySlots>();           
+            KeySlots[] slots = FindObjectsOfType<KeySlots>();           
 
-            for (int i = 0; i < slotIndex.Length; i++)
+            for (int i = 0; i < slots.Length; i++)
             {
-                if(slotIndex[i].slotType == GetComponent<Key>().keystone)
+                if(slots[i].slotType == GetComponent<Key>().keystone)
                 {
                     // A key fills only an empty slot of its type; with none free it stays in the
                     // world.
                     if (col.GetComponent<Submarine>().keys[i] == false)
                     {
                         col.GetComponent<Submarine>().keys[i] = true;
-                        slotIndex[i].FillKeySlot();
+                        slots[i].FillKeySlot();
                         Destroy(this.gameObject);
                     }
                 }
