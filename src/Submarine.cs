@@ -50,10 +50,8 @@ public class Submarine : MonoBehaviour
         {
             // Axis values are in -1..1 and scale the push force, so charSpeed sets acceleration,
             // not top speed.
-            float horizontal = Input.GetAxis("Horizontal");
-            float vertical = Input.GetAxis("Vertical");
-            this.horizontal = horizontal;
-            this.vertical = vertical;
+            horizontal = Input.GetAxis("Horizontal");
+            vertical = Input.GetAxis("Vertical");
 
             FlipSprite();
 
