@@ -5,7 +5,7 @@ public class KeySlots : StoneKeys
 {
     public StoneType slotType;
 
-    Sprite emptyKeySlot;
+    Sprite emptySprite;
     [SerializeField]
     Sprite stoneSprite;
 
@@ -17,7 +17,7 @@ public class KeySlots : StoneKeys
     {
         slotImage = GetComponent<Image>();
         // The sprite set in the scene is remembered as the empty look to restore later.
-        emptyKeySlot = slotImage.sprite;
+        emptySprite = slotImage.sprite;
     }
 
     // Update is called once per frame
@@ -35,7 +35,7 @@ public class KeySlots : StoneKeys
 
     public void EmptyKeySlot()
     {
-        slotImage.sprite = emptyKeySlot;
+        slotImage.sprite = emptySprite;
         slotImage.rectTransform.sizeDelta = new Vector2(20f, 20f);
     }
 }
